@@ -58,6 +58,8 @@ namespace CyveDex.Logic.Channels
 		// this is the useful constructor that gets data back from SerializationInfo
 		protected Now (SerializationInfo info, StreamingContext context) : base(info, context)
 		{
+			Services.FastUpdater.Update += new Updater.UpdateEventHandler(update_proc);
+			this.info = (DateTimeFormatInfo)DateTimeFormatInfo.CurrentInfo.Clone();
 		}
 		/// <summary>
 		/// Called on each fast updater tick; the value is the local clock time, not UTC.

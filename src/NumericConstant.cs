@@ -49,7 +49,7 @@ namespace CyveDex.Logic.Channels
 			}
 		}
 
-		[Category("Channel"), Description("The value of this channel. ")]
+		[Category("Channel"), Description("The value of this channel. "), ReadOnly(true)]
 		public override Value Value
 		{ 
 			get { return base.Value; }

@@ -47,7 +47,7 @@ namespace CyveDex.Logic.Channels
 			} catch (SerializationException) {
 			}
 		}
-		[Category("Channel"), Description("The value of this channel. ")]
+		[Category("Channel"), Description("The value of this channel. "), ReadOnly(true)]
 		public override Value Value
 		{ 
 			get { return base.Value; }
