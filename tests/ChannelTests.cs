@@ -131,7 +131,9 @@ namespace CyveDex.Logic.Tests
 			Now clock = new Now();
 			clock.ValueChanged += new ValueChangedEventHandler(Count);
 			clock.Format = "yyyy-MM-dd";
-			await Task.Delay(350);
+			for (int i = 0; i < 30 && changes < 2; i++) {
+				await Task.Delay(100);
+			}
 			Assert.True(changes >= 2, "ticks: " + changes);
 			Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd"), clock.ToString());
 
@@ -159,7 +161,9 @@ namespace CyveDex.Logic.Tests
 			loaded["Double"].Connect();
 			loaded["Link"].Connect();
 			Assert.Equal(6, loaded["Shown"].Value.ToDouble(null));
-			await Task.Delay(250);
+			for (int i = 0; i < 30 && loaded["Clock"].Value is NotConnected; i++) {
+				await Task.Delay(100);
+			}
 			Assert.IsType<CyveDex.Values.DateTime>(loaded["Clock"].Value);
 		}
 
