@@ -52,6 +52,9 @@ namespace CyveDex.Logic.Channels
 			StreamingContext context)
 		{
 			base.GetObjectData (info, context); // call base class
+
+			// add values to be serialized
+			info.AddValue("Format", format);
 		}
 
 		// required to implement ISerializable
@@ -60,6 +63,10 @@ namespace CyveDex.Logic.Channels
 		{
 			Services.FastUpdater.Update += new Updater.UpdateEventHandler(update_proc);
 			this.info = (DateTimeFormatInfo)DateTimeFormatInfo.CurrentInfo.Clone();
+			try {
+				format = (string)info.GetValue("Format", typeof(string));
+			} catch (SerializationException) {
+			}
 		}
 		/// <summary>
 		/// Called on each fast updater tick; the value is the local clock time, not UTC.

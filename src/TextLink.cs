@@ -111,6 +111,7 @@ namespace CyveDex.Logic.Channels
 				}
             
 				// connect the destination channel
+				destinationChannel = null;
 				if (destination != null && destination.Length > 0) {
 					destinationChannel = OnObjectSearch(destination) as IChannel;
 				}

@@ -151,12 +151,13 @@ namespace CyveDex.Logic.Tests
 			NumericLink link = project.Add("Link", new NumericLink());
 			link.Source = "Double";
 			link.Destination = "Shown";
-			project.Add("Clock", new Now());
+			project.Add("Clock", new Now()).Format = "T";
 
 			Project loaded = project.Reload();
 			Assert.Equal("Speed * 2", ((NumericExpression)loaded["Double"]).Text);
 			Assert.Equal("Double", ((NumericLink)loaded["Link"]).Source);
 			Assert.Equal("Shown", ((NumericLink)loaded["Link"]).Destination);
+			Assert.Equal("T", ((Now)loaded["Clock"]).Format);
 
 			loaded["Double"].Connect();
 			loaded["Link"].Connect();
