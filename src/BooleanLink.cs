@@ -106,7 +106,7 @@ namespace CyveDex.Logic.Channels
 				// disconnect old source channel
 				if (connected) {
 					if (sourceChannel != null) {
-						sourceChannel.ValueChanged -= new ValueChangedEventHandler(This_OnValueChanged);
+						sourceChannel.ValueChanged -= new ValueChangedEventHandler(Source_OnValueChanged);
 					}
 				}
             
@@ -123,7 +123,7 @@ namespace CyveDex.Logic.Channels
 						// Copying the current value at once also pushes it to the destination
 						// found just above, so the destination must be looked up first.
 						Value = sourceChannel.Value;
-						sourceChannel.ValueChanged += new ValueChangedEventHandler(This_OnValueChanged);
+						sourceChannel.ValueChanged += new ValueChangedEventHandler(Source_OnValueChanged);
 					} else {
 						Value = CyveDex.Values.Values.NotConnected;
 					}
@@ -141,7 +141,7 @@ namespace CyveDex.Logic.Channels
 			lock (this) {
 				if (connected) {
 					if (sourceChannel != null) {
-						sourceChannel.ValueChanged -= new ValueChangedEventHandler(This_OnValueChanged);
+						sourceChannel.ValueChanged -= new ValueChangedEventHandler(Source_OnValueChanged);
 					}
 					// Set while the destination is still known, so the destination also receives
 					// NotConnected before both references are dropped.
@@ -156,7 +156,7 @@ namespace CyveDex.Logic.Channels
 		/// <summary>
 		/// Each source change flows through the Value setter and so reaches the destination too.
 		/// </summary>
-		void This_OnValueChanged (IChannel sender, Value newVal)
+		void Source_OnValueChanged (IChannel sender, Value newVal)
 		{
 			Value = newVal;
 		}

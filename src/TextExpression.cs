@@ -81,7 +81,7 @@ namespace CyveDex.Logic.Channels
 			expression.Connect();
 			// Takes the current result at once instead of waiting for a change.
 			Value = expression.Value;
-			expression.ValueChanged += new ValueChangedEventHandler(This_OnValueChanged);
+			expression.ValueChanged += new ValueChangedEventHandler(Expression_OnValueChanged);
 		}
 
 		/// <summary>
@@ -89,7 +89,7 @@ namespace CyveDex.Logic.Channels
 		/// </summary>
 		public override void Disconnect()
 		{
-			expression.ValueChanged -= new ValueChangedEventHandler(This_OnValueChanged);
+			expression.ValueChanged -= new ValueChangedEventHandler(Expression_OnValueChanged);
 			expression.Disconnect();
 			base.Disconnect();
 		}
@@ -97,7 +97,7 @@ namespace CyveDex.Logic.Channels
 		/// <summary>
 		/// Each new formula result becomes this channel's value.
 		/// </summary>
-		void This_OnValueChanged (IChannel sender, Value newVal)
+		void Expression_OnValueChanged (IChannel sender, Value newVal)
 		{
 			Value = newVal;
 		}

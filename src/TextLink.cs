@@ -106,7 +106,7 @@ namespace CyveDex.Logic.Channels
 				// disconnect old source channel
 				if (connected) {
 					if (sourceChannel != null) {
-						sourceChannel.ValueChanged -= new ValueChangedEventHandler(This_OnValueChanged);
+						sourceChannel.ValueChanged -= new ValueChangedEventHandler(Source_OnValueChanged);
 					}
 				}
             
@@ -123,7 +123,7 @@ namespace CyveDex.Logic.Channels
 						// This also pushes the current text to the destination, which is why the
 						// destination is looked up first.
 						Value = sourceChannel.Value;
-						sourceChannel.ValueChanged += new ValueChangedEventHandler(This_OnValueChanged);
+						sourceChannel.ValueChanged += new ValueChangedEventHandler(Source_OnValueChanged);
 					} else {
 						Value = CyveDex.Values.Values.NotConnected;
 					}
@@ -141,7 +141,7 @@ namespace CyveDex.Logic.Channels
 			lock (this) {
 				if (connected) {
 					if (sourceChannel != null) {
-						sourceChannel.ValueChanged -= new ValueChangedEventHandler(This_OnValueChanged);
+						sourceChannel.ValueChanged -= new ValueChangedEventHandler(Source_OnValueChanged);
 					}
 					// Set before the destination reference is dropped, so the destination also
 					// receives NotConnected.
@@ -153,7 +153,7 @@ namespace CyveDex.Logic.Channels
 			}
 		}
 
-		void This_OnValueChanged (IChannel sender, Value newVal)
+		void Source_OnValueChanged (IChannel sender, Value newVal)
 		{
 			Value = newVal;
 		}
